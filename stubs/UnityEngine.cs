@@ -49,11 +49,11 @@ namespace UnityEngine {
         if (!s.started && s.gameObject.activeInHierarchy) { s.started = true; Send(s, "Start"); }
       }
       Physics();
-      foreach (MonoBehaviour s in Scripts()) if (s.started && s.gameObject.activeInHierarchy) Send(s, "Update");
+      SendStarted("Update");
       foreach (Invoke i in invokes.ToList()) {
         for (; i.due <= Time.time && scene.Contains(i.who.gameObject); i.due += i.rate) Send(i.who, i.method);
       }
-      foreach (MonoBehaviour s in Scripts()) if (s.started && s.gameObject.activeInHierarchy) Send(s, "LateUpdate");
+      SendStarted("LateUpdate");
       foreach (var d in doomed.Where(d => d.due <= Time.time).ToList()) {
         doomed.Remove(d);
         d.obj.transform.parent = null;
@@ -79,6 +79,10 @@ namespace UnityEngine {
         Send(s, "OnEnable");
       }
       if (deep) foreach (Transform child in go.transform.children.ToList()) if (child.gameObject.activeSelf) Wake(child.gameObject, true);
+    }
+
+    static void SendStarted(string message) {
+      foreach (MonoBehaviour s in Scripts()) if (s.started && s.gameObject.activeInHierarchy) Send(s, message);
     }
 
     static List<MonoBehaviour> Scripts() => Objects.SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList();

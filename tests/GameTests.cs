@@ -21,10 +21,11 @@ public class GameTests {
 
   static void Play(params string[] lines) { foreach (string line in lines) Program.Play(line); }
   static GameObject Find(string name) => GameObject.Find(name);
-  static T Get<T>(string name) where T : Component => (T)Find(name).GetComponent(typeof(T));
+  static T Of<T>(GameObject go) where T : Component => (T)go.GetComponent(typeof(T));
+  static T Get<T>(string name) where T : Component => Of<T>(Find(name));
   static string Text(string name) => Get<UI.Text>(name).text;
   static GameObject[] BigRings => Program.Rings().Where(r => r.GetComponent(typeof(BubbleControl)) != null).ToArray();
-  static float Velocity(GameObject ring) => ((Rigidbody2D)ring.GetComponent(typeof(Rigidbody2D))).velocity.y;
+  static float Velocity(GameObject ring) => Of<Rigidbody2D>(ring).velocity.y;
   static void Endless() => Play("click Play", "click Endless", "click Continue");
   static void TimeAttack() => Play("click Play", "click Time Attack");
   static void TenRingsOnFish() { for (int i = 0; i < 10; i++) Play("move " + i + (i < 5 ? " -1 1" : " 1 1")); }
@@ -86,7 +87,7 @@ public class GameTests {
       float closeness = Math.Min(2f, 1 / (new Vector2(-1.5f, -4) - new Vector2(p.x, p.y)).magnitude);
       float hold = ring == onFish ? 0.8f - 0.7f : 0.8f;
       Assert.Equal(5 * hold * closeness, Velocity(ring), 4);
-      Assert.True(((AudioSource)ring.GetComponent(typeof(AudioSource))).isPlaying);
+      Assert.True(Of<AudioSource>(ring).isPlaying);
     }
   }
 
@@ -98,16 +99,16 @@ public class GameTests {
     Assert.All(BigRings, r => Assert.Equal(0f, Velocity(r)));
     Play("touch 1.5 -4 1");
     Assert.All(BigRings, r => Assert.True(Velocity(r) > 0));
-    Assert.All(BigRings, r => Assert.False(((AudioSource)r.GetComponent(typeof(AudioSource))).isPlaying));
+    Assert.All(BigRings, r => Assert.False(Of<AudioSource>(r).isPlaying));
   }
 
   [Fact]
   public void TiltSetsTheFlowThatSpinsTheRings() {
     Endless();
-    float[] before = BigRings.Select(r => ((Rigidbody2D)r.GetComponent(typeof(Rigidbody2D))).angularVelocity).ToArray();
+    float[] before = BigRings.Select(r => Of<Rigidbody2D>(r).angularVelocity).ToArray();
     Play("tilt 1", "frames 1");
     Assert.Equal(1f, Get<BuoyancyEffector2D>("Water").flowMagnitude);
-    float[] after = BigRings.Select(r => ((Rigidbody2D)r.GetComponent(typeof(Rigidbody2D))).angularVelocity).ToArray();
+    float[] after = BigRings.Select(r => Of<Rigidbody2D>(r).angularVelocity).ToArray();
     Assert.All(after.Zip(before, (a, b) => a - b), spin => Assert.InRange(spin, -0.0030001f, -0.0009999f));
   }
 
@@ -292,7 +293,7 @@ public class GameTests {
   [Fact]
   public void RingColoursAreNeverDarkerThanHalf() {
     Endless();
-    Color[] colours = BigRings.Select(r => ((Renderer)r.GetComponent(typeof(Renderer))).material.color).ToArray();
+    Color[] colours = BigRings.Select(r => Of<Renderer>(r).material.color).ToArray();
     Assert.All(colours, c => Assert.InRange(Math.Max(c.r, Math.Max(c.g, c.b)), 0.5f, 1f));
     Assert.True(colours.Distinct().Count() > 1);
   }

@@ -87,9 +87,7 @@ public class BubbleControl : MonoBehaviour {
     GameObject go;
     go = null;
     go = buttonCheck.CheckObjectPressed();
-    // go is dereferenced only after the touch checks, but it stays null until some touch has hit a
-    // collider.
-    return (Input.touchCount > 0) && (Input.GetTouch(Boo.Lang.Runtime.RuntimeServices.UnboxInt32(i)).phase == TouchPhase.Began) && (go.tag == "Button");
+    return (Input.touchCount > 0) && (Input.GetTouch(Boo.Lang.Runtime.RuntimeServices.UnboxInt32(i)).phase == TouchPhase.Began) && (go != null) && (go.tag == "Button");
   }
   public virtual Vector2 LocationOfForce() {
     Vector2 locationOfSF;

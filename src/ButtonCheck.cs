@@ -21,8 +21,7 @@ public class ButtonCheck : MonoBehaviour {
     CheckTouchLength();
   }
   /// <summary>
-  /// Returns the last object hit by a newly started touch; the value persists across frames until
-  /// another touch hits something.
+  /// Returns the last object hit by a touch that began this frame, or null if none hit anything.
   /// </summary>
   public virtual GameObject CheckObjectPressed() {
     Vector3 touchHitPointVector3;
@@ -31,6 +30,7 @@ public class ButtonCheck : MonoBehaviour {
     touchHitPointVector2 = default(Vector2);
     RaycastHit2D hit;
     hit = default(RaycastHit2D);
+    touchedObject = null;
     int cnt;
     for (cnt = 0; cnt < numberOfTouches; cnt++) {
       touches = Input.GetTouch(cnt);

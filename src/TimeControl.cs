@@ -41,16 +41,15 @@ public class TimeControl : MonoBehaviour
   {
     float saveTime;
     saveTime = timer;
-    PlayerPrefs.SetFloat("Time", timer);
+    PlayerPrefs.SetFloat("Time", Mathf.Round(timer * 100) / 100);
   }
 
   public virtual void Countdown()
   {
-    // Only time-attack rounds count up, and only until the end countdown starts; timer is rounded
-    // to two decimals each frame.
+    // Only time-attack rounds count up, and only until the end countdown starts; SaveTime rounds
+    // the time to two decimals.
     if (mode == "TIME ATTACK" && (waitTime == 0)) {
       timer += 1 * Time.deltaTime;
-      timer = (Mathf.Round((timer) * 100) / 100);
     }
     else {
       if (mode == "ENDLESS") {

@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
@@ -73,6 +74,9 @@ public class GameTests {
     Play("frames 100", "click Resume");
     Assert.Equal("1", Text("Time"));
     Assert.Equal(Color.white, Get<UI.Text>("Time").color);
+    Time.timeScale = 0.25f; // frames of 0.005 s, as at 200 frames a second
+    Play("frames 200");
+    Assert.Equal("2", Text("Time"));
   }
 
   [Fact]
@@ -95,11 +99,18 @@ public class GameTests {
   public void PushIsSilentWithSoundOffAndNeedsAButton() {
     PlayerPrefsX.SetBool("Sound", false);
     Endless();
+    TextWriter console = Console.Out, log = new StringWriter();
+    Console.SetOut(log);
+    try { Play("touch 0 3 1"); } finally { Console.SetOut(console); }
+    Assert.DoesNotContain("Exception", log.ToString());
     Play("touch 1 1 3", "touch 1 1 1");
     Assert.All(BigRings, r => Assert.Equal(0f, Velocity(r)));
     Play("touch 1.5 -4 1");
-    Assert.All(BigRings, r => Assert.True(Velocity(r) > 0));
+    float[] pushed = BigRings.Select(Velocity).ToArray();
+    Assert.All(pushed, v => Assert.True(v > 0));
     Assert.All(BigRings, r => Assert.False(Of<AudioSource>(r).isPlaying));
+    Play("touch 0 3 1");
+    Assert.Equal(pushed, BigRings.Select(Velocity));
   }
 
   [Fact]

@@ -211,7 +211,7 @@ public static class Program {
     Instantiator instantiator = controller.AddComponent<Instantiator>();
     instantiator.ring = ringPrefab;
     instantiator.ringSmall = smallPrefab;
-    c endless = controller.AddComponent<c>();
+    ModeControl endless = controller.AddComponent<ModeControl>();
     endless.ringPrefab = ringPrefab;
     endless.timeIcon = Make("Time Icon");
     endless.scoreIcon = Make("Score Icon");

@@ -1,13 +1,13 @@
 using UnityEngine;
 
 [System.Serializable]
-public class c : MonoBehaviour {
+public class ModeControl : MonoBehaviour {
   private GameObject[] endlessButtons;
   public GameObject ringPrefab;
   public GameObject timeIcon;
   public GameObject scoreIcon;
   private string mode;
-  public c ():
+  public ModeControl ():
     base () {
   }
   /// <summary>

@@ -3,7 +3,7 @@ using UnityEngine;
 [System.Serializable]
 public class ButtonCheck : MonoBehaviour {
   [System.NonSerialized]
-  public Touch touches;
+  public Touch touch;
   [System.NonSerialized]
   public int numberOfTouches;
   [System.NonSerialized]
@@ -33,9 +33,9 @@ public class ButtonCheck : MonoBehaviour {
     touchedObject = null;
     int cnt;
     for (cnt = 0; cnt < numberOfTouches; cnt++) {
-      touches = Input.GetTouch(cnt);
+      touch = Input.GetTouch(cnt);
       if (this.AFingerStartedTouching((object)cnt)) {
-        touchHitPointVector3 = Camera.main.ScreenToWorldPoint(touches.position);
+        touchHitPointVector3 = Camera.main.ScreenToWorldPoint(touch.position);
         touchHitPointVector2 = new Vector2(touchHitPointVector3.x, touchHitPointVector3.y);
         hit = Physics2D.Raycast(touchHitPointVector2, (Vector2)Camera.main.transform.forward);
         if (hit.collider != null) {

@@ -15,14 +15,14 @@ public class Instantiator : MonoBehaviour {
   /// Stored ring data is read before SpawnRing, which needs numberOfRings to choose a path.
   /// </summary>
   public virtual void Awake() {
-    mode = GetString();
+    mode = GetMode();
     // Small rings drop from y = 5 every 3 seconds, starting 3 seconds after Awake.
     InvokeRepeating("SpawnSmallRing", 3f, 3f);
     GetRingsTransform();
     SpawnRing();
   }
   public virtual void Update() {}
-  public virtual string GetString() {
+  public virtual string GetMode() {
     string mode;
     mode = null;
     mode = PlayerPrefs.GetString("Mode");

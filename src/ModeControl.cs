@@ -14,7 +14,7 @@ public class ModeControl : MonoBehaviour {
   /// Outside endless mode the endless-only buttons are removed before the icons are chosen.
   /// </summary>
   public virtual void Start() {
-    mode = GetString();
+    mode = GetMode();
     if (mode != "ENDLESS") {
       endlessButtons = GameObject.FindGameObjectsWithTag("EndlessButton");
       int cnt;
@@ -64,7 +64,7 @@ public class ModeControl : MonoBehaviour {
     ring = GameObject.FindGameObjectWithTag("OffSwordFish");
     Object.Destroy(ring, 0f);
   }
-  public virtual string GetString() {
+  public virtual string GetMode() {
     string mode;
     mode = null;
     mode = PlayerPrefs.GetString("Mode");

@@ -10,7 +10,7 @@ public class RingsRemaining : MonoBehaviour {
     base () {
   }
   public virtual void Start() {
-    mode = GetString();
+    mode = GetMode();
     remainingText = (UI::Text)(this.GetComponent(typeof(UI::Text)));
   }
   public virtual void Update() {
@@ -23,7 +23,7 @@ public class RingsRemaining : MonoBehaviour {
       }
     }
   }
-  public virtual string GetString() {
+  public virtual string GetMode() {
     string mode;
     mode = null;
     mode = PlayerPrefs.GetString("Mode");

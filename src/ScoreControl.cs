@@ -8,7 +8,7 @@ public class ScoreControl : MonoBehaviour {
   private MiddleDetector middleDetectorScript;
   private GameObject swordFishes;
   private UI::Text scoreText;
-  private string moder;
+  private string mode;
   private int ringDestroyer;
   private GameObject[] ringsOn;
   public GameObject milestone;
@@ -24,7 +24,7 @@ public class ScoreControl : MonoBehaviour {
     ringDestroyer = endlessLevel;
     // Score resumes at the start of the saved level: level 2 gives 200.
     score = 100 * endlessLevel;
-    moder = GetString();
+    mode = GetMode();
     scoreText = (UI::Text)(this.GetComponent(typeof(UI::Text)));
     swordFishes = GameObject.Find("Sword Fish");
   }
@@ -37,7 +37,7 @@ public class ScoreControl : MonoBehaviour {
         scoreText.color = Color.white;
       }
     }
-    if (moder == "ENDLESS") {
+    if (mode == "ENDLESS") {
       float speed;
       // Within a level the fish stretch and rise with progress: 40 rings gives scale 1.5 and
       // height 1.4.
@@ -70,7 +70,7 @@ public class ScoreControl : MonoBehaviour {
       ringDestroyer++;
     }
   }
-  public virtual string GetString() {
+  public virtual string GetMode() {
     string mode;
     mode = null;
     mode = PlayerPrefs.GetString("Mode");

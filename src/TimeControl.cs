@@ -18,7 +18,7 @@ public class TimeControl : MonoBehaviour
 
   public virtual void Start()
   {
-    mode = GetString();
+    mode = GetMode();
     waitTime = 0;
     timer = 0;
   }
@@ -30,7 +30,7 @@ public class TimeControl : MonoBehaviour
     EndGame();
   }
 
-  public virtual string GetString()
+  public virtual string GetMode()
   {
     string receiveString = null;
     receiveString = PlayerPrefs.GetString("Mode");

@@ -23,10 +23,7 @@ public class Instantiator : MonoBehaviour {
   }
   public virtual void Update() {}
   public virtual string GetMode() {
-    string mode;
-    mode = null;
-    mode = PlayerPrefs.GetString("Mode");
-    return mode;
+    return PlayerPrefs.GetString("Mode");
   }
   public virtual void SpawnSmallRing() {
     Vector3 ringSmallPosition;
@@ -75,9 +72,8 @@ public class Instantiator : MonoBehaviour {
     int ringNum;
     for (ringNum = 0; ringNum < numberOfRings; ringNum++) {
       GameObject returnedRing;
-      returnedRing = null;
       // Needs at least numberOfRings entries in both stored arrays.
-      returnedRing = (GameObject)(Object.Instantiate(ring, storedRingsPosition[ringNum], storedRingsRotation[ringNum]));
+      returnedRing = Object.Instantiate(ring, storedRingsPosition[ringNum], storedRingsRotation[ringNum]);
       // Score is seeded from the saved count only when it is still 0.
       if (ScoreControl.score == 0) {
         ScoreControl.score = numberOfRings;

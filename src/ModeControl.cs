@@ -17,12 +17,8 @@ public class ModeControl : MonoBehaviour {
     mode = GetMode();
     if (mode != "ENDLESS") {
       endlessButtons = GameObject.FindGameObjectsWithTag("EndlessButton");
-      int cnt;
-      cnt = 0;
-      UnityEngine.GameObject[] tempArray;
-      tempArray = endlessButtons;
-      for (; cnt < tempArray.Length; ++cnt) {
-        Object.Destroy(tempArray[cnt]);
+      for (int cnt = 0; cnt < endlessButtons.Length; ++cnt) {
+        Object.Destroy(endlessButtons[cnt]);
       }
     }
     if (mode == "ENDLESS") {
@@ -47,9 +43,7 @@ public class ModeControl : MonoBehaviour {
     offRings = GameObject.FindGameObjectsWithTag("OffSwordFish");
     int i;
     i = 0;
-    UnityEngine.GameObject[] tempArray;
-    tempArray = offRings;
-    for (; i < tempArray.Length; ++i) {
+    for (; i < offRings.Length; ++i) {
       ringNumber++;
     }
     if (ringNumber < 10) {
@@ -65,10 +59,7 @@ public class ModeControl : MonoBehaviour {
     Object.Destroy(ring, 0f);
   }
   public virtual string GetMode() {
-    string mode;
-    mode = null;
-    mode = PlayerPrefs.GetString("Mode");
-    return mode;
+    return PlayerPrefs.GetString("Mode");
   }
   public virtual void Main() {}
 }

@@ -28,17 +28,15 @@ public class RewardedAdControl : MonoBehaviour {
     }
   }
   public virtual void HandleShowResult(UnityEngine.Advertisements.ShowResult result) {
-    UnityEngine.Advertisements.ShowResult showResult;
-    showResult = result;
-    if (showResult == ShowResult.Finished) {
+    if (result == ShowResult.Finished) {
       // Only a finished video grants a save; a skip or failure only changes the message.
       SaveNumber.saveNumber++;
       DisplayBoxController.displayString = "Rewatch";
     } else {
-      if (showResult == ShowResult.Skipped) {
+      if (result == ShowResult.Skipped) {
         DisplayBoxController.displayString = "Skipped";
       } else {
-        if (showResult == ShowResult.Failed) {
+        if (result == ShowResult.Failed) {
           DisplayBoxController.displayString = "Failed";
         }
       }

@@ -24,10 +24,7 @@ public class RingsRemaining : MonoBehaviour {
     }
   }
   public virtual string GetMode() {
-    string mode;
-    mode = null;
-    mode = PlayerPrefs.GetString("Mode");
-    return mode;
+    return PlayerPrefs.GetString("Mode");
   }
   public virtual void Main() {}
 }

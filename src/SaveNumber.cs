@@ -22,10 +22,7 @@ public class SaveNumber : MonoBehaviour {
     SetSaveNumber();
   }
   public virtual int GetSaveNumber() {
-    int saveNum;
-    saveNum = 0;
-    saveNum = PlayerPrefs.GetInt("SaveNumber", 10);
-    return saveNum;
+    return PlayerPrefs.GetInt("SaveNumber", 10);
   }
   public virtual void SetSaveNumber() {
     PlayerPrefs.SetInt("SaveNumber", saveNumber);

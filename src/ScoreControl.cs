@@ -60,21 +60,14 @@ public class ScoreControl : MonoBehaviour {
     if (ringDestroyer != endlessLevel) {
       ringsOn = GameObject.FindGameObjectsWithTag("OnSwordFish");
       milestone.SetActive(true);
-      int cnt;
-      cnt = 0;
-      UnityEngine.GameObject[] tempArray;
-      tempArray = ringsOn;
-      for (; cnt < tempArray.Length; ++cnt) {
-        Object.Destroy(tempArray[cnt]);
+      for (int cnt = 0; cnt < ringsOn.Length; ++cnt) {
+        Object.Destroy(ringsOn[cnt]);
       }
       ringDestroyer++;
     }
   }
   public virtual string GetMode() {
-    string mode;
-    mode = null;
-    mode = PlayerPrefs.GetString("Mode");
-    return mode;
+    return PlayerPrefs.GetString("Mode");
   }
   public virtual void Main() {}
 }

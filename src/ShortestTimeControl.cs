@@ -19,22 +19,13 @@ public class ShortestTimeControl : MonoBehaviour {
   }
   public virtual void Update() {}
   public virtual float GetCurrentTime() {
-    float time;
-    time = 0f;
-    time = PlayerPrefs.GetFloat("Time");
-    return time;
+    return PlayerPrefs.GetFloat("Time");
   }
   public virtual void SaveShortestTime() {
-    float time;
-    time = 0f;
-    time = shortestTime;
-    PlayerPrefs.SetFloat("Shortest Time", time);
+    PlayerPrefs.SetFloat("Shortest Time", shortestTime);
   }
   public virtual float GetShortestTime() {
-    float shortest;
-    shortest = 0f;
-    shortest = PlayerPrefs.GetFloat("Shortest Time", 0f);
-    return shortest;
+    return PlayerPrefs.GetFloat("Shortest Time", 0f);
   }
   public virtual void CheckShortestTime() {
     // A stored 0 means no record yet; the else branch replaces it with the current time.

@@ -32,15 +32,11 @@ public class TimeControl : MonoBehaviour
 
   public virtual string GetMode()
   {
-    string receiveString = null;
-    receiveString = PlayerPrefs.GetString("Mode");
-    return receiveString;
+    return PlayerPrefs.GetString("Mode");
   }
 
   public virtual void SaveTime()
   {
-    float saveTime;
-    saveTime = timer;
     PlayerPrefs.SetFloat("Time", Mathf.Round(timer * 100) / 100);
   }
 

@@ -124,6 +124,9 @@ namespace UnityEngine {
     string objectName;
     public virtual string name { get { return objectName; } set { objectName = value; } }
 
+    public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object =>
+      (T)Instantiate((Object)original, position, rotation);
+
     public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) {
       GameObject copy = Copy((GameObject)original, null);
       copy.name += "(Clone)";

@@ -38,9 +38,7 @@ public class BubbleControl : MonoBehaviour {
   }
   public virtual void AddSpinFromWaterFlow() {
     float spin;
-    spin = 0f;
     float random;
-    random = 0f;
     random = UnityEngine.Random.Range(-0.5f, 0.5f);
     // Torque opposes the water flow; with flowMagnitude 1 and random 0.2 the spin is -1.2 / 500 =
     // -0.0024.
@@ -49,13 +47,12 @@ public class BubbleControl : MonoBehaviour {
   }
   public virtual void AddBubbleForces() {
     int touches;
-    touches = 0;
     touches = buttonCheck.numberOfTouches;
     int cnt;
     // Each touch that begins on a button this frame can add its own push, so two fingers on one
     // frame push twice.
     for (cnt = 0; cnt < touches; cnt++) {
-      if (this.ShouldAddForce((object)cnt)) {
+      if (this.ShouldAddForce(cnt)) {
         Debug.Log(this.name + onRingFactor);
         // Force grows with hold time and closeness: with touchLength 1.5 and onRingFactor 0.7, the
         // factor is 0.8, times up to 2 from RingRelativeDistance.
@@ -63,7 +60,6 @@ public class BubbleControl : MonoBehaviour {
         int soundSelect;
         soundSelect = UnityEngine.Random.Range(0, 4);
         bool playSound;
-        playSound = true;
         playSound = PlayerPrefsX.GetBool("Sound", true);
         if (playSound) {
           audioSource.Play();
@@ -74,7 +70,6 @@ public class BubbleControl : MonoBehaviour {
   }
   public virtual float RingRelativeDistance() {
     float invDistance;
-    invDistance = 0f;
     // Distances under 0.5 units are clamped to a factor of 2; a zero distance gives infinity,
     // which the clamp also caps at 2.
     invDistance = 1 / (this.LocationOfForce() - this.LocationOfRing()).magnitude;
@@ -85,28 +80,19 @@ public class BubbleControl : MonoBehaviour {
   }
   public virtual bool ShouldAddForce(object i) {
     GameObject go;
-    go = null;
     go = buttonCheck.CheckObjectPressed();
     return (Input.touchCount > 0) && (Input.GetTouch(Boo.Lang.Runtime.RuntimeServices.UnboxInt32(i)).phase == TouchPhase.Began) && (go != null) && (go.tag == "Button");
   }
   public virtual Vector2 LocationOfForce() {
-    Vector2 locationOfSF;
-    locationOfSF = default(Vector2);
     Vector2 locationOfForce;
-    locationOfForce = default(Vector2);
     Transform temp;
     temp = buttonCheck.touchedObject.transform;
     locationOfForce = new Vector2(temp.position.x, temp.position.y);
-    locationOfSF = (Vector2)(Camera.main.WorldToScreenPoint(locationOfForce));
     return locationOfForce;
   }
   public virtual Vector2 LocationOfRing() {
     Vector2 locationOfRing;
-    locationOfRing = default(Vector2);
-    Vector2 locationOfRingSF;
-    locationOfRingSF = default(Vector2);
     locationOfRing = new Vector2(ringTransform.position.x, ringTransform.position.y);
-    locationOfRingSF = (Vector2)(Camera.main.WorldToScreenPoint(locationOfRing));
     return locationOfRing;
   }
   public virtual void Main() {}

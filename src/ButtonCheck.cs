@@ -25,19 +25,16 @@ public class ButtonCheck : MonoBehaviour {
   /// </summary>
   public virtual GameObject CheckObjectPressed() {
     Vector3 touchHitPointVector3;
-    touchHitPointVector3 = default(Vector3);
     Vector2 touchHitPointVector2;
-    touchHitPointVector2 = default(Vector2);
     RaycastHit2D hit;
-    hit = default(RaycastHit2D);
     touchedObject = null;
     int cnt;
     for (cnt = 0; cnt < numberOfTouches; cnt++) {
       touch = Input.GetTouch(cnt);
-      if (this.AFingerStartedTouching((object)cnt)) {
+      if (this.AFingerStartedTouching(cnt)) {
         touchHitPointVector3 = Camera.main.ScreenToWorldPoint(touch.position);
         touchHitPointVector2 = new Vector2(touchHitPointVector3.x, touchHitPointVector3.y);
-        hit = Physics2D.Raycast(touchHitPointVector2, (Vector2)Camera.main.transform.forward);
+        hit = Physics2D.Raycast(touchHitPointVector2, Camera.main.transform.forward);
         if (hit.collider != null) {
           touchedObject = hit.transform.gameObject;
         }
@@ -48,7 +45,7 @@ public class ButtonCheck : MonoBehaviour {
   public virtual void CheckTouchLength() {
     int cnt;
     for (cnt = 0; cnt < numberOfTouches; cnt++) {
-      if (this.TouchingFingerStationary((object)cnt)) {
+      if (this.TouchingFingerStationary(cnt)) {
         // Hold time grows 20 units per second, so touchLength reaches its cap of 2 after 0.1 s.
         timeHeld += 20 * Time.deltaTime;
         if (timeHeld < 2) {
@@ -59,7 +56,7 @@ public class ButtonCheck : MonoBehaviour {
       }
       // Reset comes after the stationary check, so a new touch starts counting from zero on later
       // frames.
-      if (this.AFingerStartedTouching((object)cnt)) {
+      if (this.AFingerStartedTouching(cnt)) {
         timeHeld = 0f;
       }
     }

@@ -19,18 +19,16 @@ public class DisplayBoxController : MonoBehaviour {
   /// Any other value leaves the previous text in place.
   /// </summary>
   public virtual void Update() {
-    string current;
-    current = displayString;
-    if (current == "First") {
+    if (displayString == "First") {
       displayText.text = "Do you want to watch a video to earn a free save? It could be fun.";
     } else {
-      if (current == "Rewatch") {
+      if (displayString == "Rewatch") {
         displayText.text = "Do you want to watch another video for yet another free save?";
       } else {
-        if (current == "Skipped") {
+        if (displayString == "Skipped") {
           displayText.text = "Oh, you skipped the video? No free save for you. Try again?";
         } else {
-          if (current == "Failed") {
+          if (displayString == "Failed") {
             displayText.text = "Oops, something went wrong. Try again?";
           }
         }

@@ -39,12 +39,8 @@ public class StoreRings : MonoBehaviour {
     int cnt;
     // Needs at least ringNumber rings tagged OnSwordFish, or indexing runs past the array.
     for (cnt = 0; cnt < ringNumber; cnt++) {
-      Vector3 position;
-      position = ringsToStore[cnt].transform.position;
-      ringsPosition[cnt] = position;
-      Quaternion rotation;
-      rotation = ringsToStore[cnt].transform.rotation;
-      ringsRotation[cnt] = rotation;
+      ringsPosition[cnt] = ringsToStore[cnt].transform.position;
+      ringsRotation[cnt] = ringsToStore[cnt].transform.rotation;
     }
   }
   public virtual void StoreRingData() {

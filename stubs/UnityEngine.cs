@@ -339,7 +339,6 @@ namespace UnityEngine {
       }
     }
     public Vector3 ScreenToWorldPoint(Vector3 position) => position;
-    public Vector3 WorldToScreenPoint(Vector3 position) => position;
   }
 
   public class Collider2D : Behaviour {
